@@ -1,0 +1,9 @@
+namespace LibTestSuite
+{
+	public enum ResultType
+	{
+		Success,
+		Warning,
+		Error
+	}
+}
