@@ -8,7 +8,7 @@ namespace LibTestSuite
 {
 	public class Util
 	{
-		public static ResultType VerifyTest(TestCase tc, TextWriter writer)
+		public static ResultType VerifyTest(TestCase tc, TextWriter writer, List<string> versions)
 		{
 			int errors = 0;
 			int steps = -1;
@@ -61,10 +61,27 @@ namespace LibTestSuite
 				errors += Report(writer, file, e.Message);
 			}
 
-			string[] models = Directory.GetFiles(tc.Directory, tc.Id + "-sbml-l*v*.xml");
-			Array.Sort(models, StringComparer.Ordinal);
-			if (models.Length == 0)
-				errors += Report(writer, tc.Id + "-sbml-l*v*.xml", "no SBML file");
+			bool warning = false;
+			List<string> models = new List<string>();
+			// an empty list of versions (no option, or -a) stands for all levels and versions
+			foreach (string version in versions)
+			{
+				string model = Path.Combine(tc.Directory, tc.Id + "-sbml-" + version + ".xml");
+				if (File.Exists(model))
+					models.Add(model);
+				else
+				{
+					writer.WriteLine("no SBML file for " + version);
+					warning = true;
+				}
+			}
+			if (versions.Count == 0)
+			{
+				models.AddRange(Directory.GetFiles(tc.Directory, tc.Id + "-sbml-l*v*.xml"));
+				models.Sort(StringComparer.Ordinal);
+				if (models.Count == 0)
+					errors += Report(writer, tc.Id + "-sbml-l*v*.xml", "no SBML file");
+			}
 			foreach (string model in models)
 			{
 				file = Path.GetFileName(model);
@@ -86,7 +103,9 @@ namespace LibTestSuite
 					errors += Report(writer, file, e.Message);
 				}
 			}
-			return (errors > 0) ? ResultType.Error : ResultType.Success;
+			if (errors > 0)
+				return ResultType.Error;
+			return warning ? ResultType.Warning : ResultType.Success;
 		}
 
 		private static int Report(TextWriter writer, string file, string fault)

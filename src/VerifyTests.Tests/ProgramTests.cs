@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using LibTestSuite;
 using Xunit;
@@ -69,8 +70,17 @@ namespace VerifyTests.Tests
 			else
 				File.WriteAllText(file, File.ReadAllText(file).Replace(from, to));
 			StringWriter writer = new StringWriter();
-			Assert.Equal(ResultType.Error, Util.VerifyTest(new TestCase(dir), writer));
+			Assert.Equal(ResultType.Error, Util.VerifyTest(new TestCase(dir), writer, new List<string>()));
 			Assert.NotEqual("", writer.ToString());
+		}
+
+		[Fact]
+		public void MissingVersionIsWarning()
+		{
+			Arguments args = new Arguments(new string[] { "-s", "l2v1", "l3v1" });
+			StringWriter writer = new StringWriter();
+			Assert.Equal(ResultType.Warning, Util.VerifyTest(new TestCase(goodCase), writer, args.Versions));
+			Assert.Equal("no SBML file for l2v1" + Environment.NewLine, writer.ToString());
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace VerifyTests
 					TestCase tc = new TestCase(myArgs.TestCaseDirectory);
 					using (StringWriter writer = new StringWriter())
 					{
-						ResultType res = Util.VerifyTest(tc, writer);
+						ResultType res = Util.VerifyTest(tc, writer, myArgs.Versions);
 						writer.Flush();
 
 						switch (res)
@@ -64,7 +64,7 @@ namespace VerifyTests
 					{
 						using (StringWriter writer = new StringWriter())
 						{
-							ResultType res = Util.VerifyTest(tc, writer);
+							ResultType res = Util.VerifyTest(tc, writer, myArgs.Versions);
 							writer.Flush();
 
 							switch (res)
