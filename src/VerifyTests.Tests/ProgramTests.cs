@@ -53,7 +53,7 @@ namespace VerifyTests.Tests
 			Assert.Contains(Environment.NewLine + "." + Environment.NewLine, Run("-c", goodCase));
 		}
 
-		// one broken copy of the good case for each rule a to f; a null 'from' deletes the file
+		// one broken copy of the good case for each check; a null 'from' deletes the file
 		[Theory]
 		[InlineData("-settings.txt", "steps: 2", "steps: two")]
 		[InlineData("-results.csv", "time,S1", "time,S2")]
